@@ -1,0 +1,11 @@
+namespace Services.PUBLIC
+{
+    public enum ThreadRunState
+    {
+        UnStart,
+        Running,
+        EndRun
+
+    }  
+    
+}
