@@ -10,7 +10,7 @@ using System.Web.Security;
 using System.Xml;
 using System.Text;
 using System.Reflection;
-using Aspose.Cells;
+using System.Runtime.InteropServices;
 namespace Services.PUBLIC
 {
     public class PublicMethod
@@ -56,7 +56,7 @@ namespace Services.PUBLIC
                 byte[] _text = Encoding.UTF8.GetBytes(value);
                 using (RijndaelManaged _rijndaelKey = new RijndaelManaged())
                 {
-                    _rijndaelKey.IV = !string.IsNullOrEmpty(_iv) ? Encoding.UTF8.GetBytes(_iv) : Encoding.UTF8.GetBytes(key.Substring(0, 16));
+                    _rijndaelKey.IV = !string.IsNullOrEmpty(_iv) ? Encoding.UTF8.GetBytes(_iv) : _key;
                     _rijndaelKey.Key = _key;
                     _rijndaelKey.Mode = CipherMode.CBC;
                     _rijndaelKey.Padding = PaddingMode.PKCS7;
@@ -88,7 +88,7 @@ namespace Services.PUBLIC
 
                 using (RijndaelManaged _rijndaelKey = new RijndaelManaged())
                 {
-                    _rijndaelKey.IV = !string.IsNullOrEmpty(_iv) ? Encoding.UTF8.GetBytes(_iv) : Encoding.UTF8.GetBytes(key.Substring(0, 16));
+                    _rijndaelKey.IV = !string.IsNullOrEmpty(_iv) ? Encoding.UTF8.GetBytes(_iv) : _key;
                     _rijndaelKey.Key = _key;
                     _rijndaelKey.Mode = CipherMode.CBC;
                     _rijndaelKey.Padding = PaddingMode.PKCS7;
@@ -126,8 +126,34 @@ namespace Services.PUBLIC
 
         }
 
+        [StructLayout(LayoutKind.Sequential)]
+        private struct SYSTEMTIME
+        {
+            public ushort wYear;
+            public ushort wMonth;
+            public ushort wDayOfWeek;
+            public ushort wDay;
+            public ushort wHour;
+            public ushort wMinute;
+            public ushort wSecond;
+            public ushort wMilliseconds;
+        }
+
+        [DllImport("kernel32.dll")]
+        private static extern bool SetLocalTime(ref SYSTEMTIME st);
+
       public static void SetLocalTime(DateTime dateTime)
       {
+          SYSTEMTIME st = new SYSTEMTIME();
+          st.wYear = (ushort)dateTime.Year;
+          st.wMonth = (ushort)dateTime.Month;
+          st.wDayOfWeek = (ushort)dateTime.DayOfWeek;
+          st.wDay = (ushort)dateTime.Day;
+          st.wHour = (ushort)dateTime.Hour;
+          st.wMinute = (ushort)dateTime.Minute;
+          st.wSecond = (ushort)dateTime.Second;
+          st.wMilliseconds = (ushort)dateTime.Millisecond;
+          SetLocalTime(ref st);
       }
 
         /// <summary>

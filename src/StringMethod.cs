@@ -49,7 +49,7 @@ namespace Services.PUBLIC
 
         public static string GetDate()
         {
-            return System.DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss.fff");
+            return System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff");
         }
 
         /// <summary>
