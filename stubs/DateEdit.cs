@@ -2,13 +2,13 @@
 // DateTimeMethod reads. Setting DateTime shows that date in Text; an edit never set has empty Text
 // and DateTime.MinValue.
 using System;
-using System.Windows.Forms;
 
 namespace DevExpress.XtraEditors
 {
-    public class DateEdit : Control
+    public class DateEdit
     {
         private DateTime _dateTime = DateTime.MinValue;
+        private string _text = "";
 
         public DateTime DateTime
         {
@@ -16,8 +16,13 @@ namespace DevExpress.XtraEditors
             set
             {
                 _dateTime = value;
-                Text = value.ToShortDateString();
+                _text = value.ToShortDateString();
             }
+        }
+
+        public string Text
+        {
+            get { return _text; }
         }
     }
 }

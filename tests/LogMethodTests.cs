@@ -1,0 +1,83 @@
+using System;
+using System.IO;
+using System.Threading;
+using Services.PUBLIC;
+using Xunit;
+
+public class LogMethodTests
+{
+    static string ReadWhen(string file, Func<string, bool> done)
+    {
+        for (int i = 0; i < 50; i++)
+        {
+            if (File.Exists(file))
+            {
+                string text = File.ReadAllText(file);
+                if (done(text)) return text;
+            }
+            Thread.Sleep(100);
+        }
+        return File.Exists(file) ? File.ReadAllText(file) : null;
+    }
+
+    [Fact]
+    public void LinesAreLoggedToAFileAndFlushed()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "log-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        LogMethod.path = dir + Path.DirectorySeparatorChar;
+        LogMethod._isLocal = true;
+        try
+        {
+            Assert.Equal(Path.Combine(dir, "AppError.log"), LogMethod.path);
+            LogMethod.Log("first line");
+            LogMethod.Log("ann", "1.0", "Asm", "Ns.Cls", "Save", new { Ok = true }, new object[] { 1, "x" });
+            LogMethod.Flush();
+            string text = ReadWhen(LogMethod.path, t => t.Contains("--Flush--"));
+            Assert.Contains("[Client]first line", text);
+            Assert.Contains("UserName:ann;Edition:1.0;AssemblyName:Asm;ClassFullName:Ns.Cls;MethodName:Save", text);
+            Assert.Contains("Result:{\"Ok\":true};", text);
+            Assert.Contains("Parameters:[1,\"x\"]", text);
+            LogMethod._isLocal = false;
+            Assert.Equal(Path.Combine(dir, DateTime.Now.ToString("yyyy-MM-dd") + ".txt"), LogMethod.path);
+        }
+        finally
+        {
+            LogMethod._isLocal = false;
+            LogMethod.path = "";
+        }
+    }
+
+    [Fact]
+    public void DefaultLogIsADailyFileInBinLogsOrAppErrorLogInTheCurrentFolder()
+    {
+        string day = DateTime.Now.ToString("yyyy-MM-dd");
+        Assert.Equal(AppDomain.CurrentDomain.BaseDirectory + @"bin\Logs\" + day + ".txt", LogMethod.path);
+        LogMethod._isLocal = true;
+        Assert.Equal(Path.Combine(Environment.CurrentDirectory, "AppError.log"), LogMethod.path);
+        LogMethod._isLocal = false;
+    }
+
+    [Fact]
+    public void OversizedLogIsDeleted()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "log-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        LogMethod.path = dir + Path.DirectorySeparatorChar;
+        LogMethod._isLocal = true;
+        try
+        {
+            File.WriteAllBytes(LogMethod.path, new byte[4 * 1024 * 1024]);
+            LogMethod.DeleteLogFile();
+            Assert.True(File.Exists(LogMethod.path));
+            File.WriteAllBytes(LogMethod.path, new byte[4 * 1024 * 1024 + 1]);
+            LogMethod.DeleteLogFile();
+            Assert.False(File.Exists(LogMethod.path));
+        }
+        finally
+        {
+            LogMethod._isLocal = false;
+            LogMethod.path = "";
+        }
+    }
+}
