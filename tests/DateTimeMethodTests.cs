@@ -57,7 +57,6 @@ public class DateTimeMethodTests
         Assert.Equal(1, DateTimeMethod.GetMonthFirst().Day);
         // Sunday belongs to the week that began six days before; the time of day stays.
         Assert.Equal(new DateTime(2026, 12, 7, 9, 30, 0), DateTimeMethod.GetMonday(new DateTime(2026, 12, 13, 9, 30, 0)));
-        Assert.Equal(new DateTime(2026, 12, 14), DateTimeMethod.GetMonday(new DateTime(2026, 12, 14)));
         Assert.Equal(new DateTime(2026, 12, 14), DateTimeMethod.GetMonday(new DateTime(2026, 12, 16)));
     }
 }

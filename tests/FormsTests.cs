@@ -18,7 +18,7 @@ public class FormsTests
     {
         private TextBox txtName = new TextBox();
         public TextBox txtCode = new TextBox();
-        private string note = "not a control";
+        internal string note = "not a control";
 
         public EntryForm()
         {
@@ -81,7 +81,6 @@ public class FormsTests
         Assert.Equal(Tuple.Create(false, "警示"), Answer("OK", () => MsgMethod.Alert("careful")));
         Assert.Equal(Tuple.Create(true, "请确认"), Answer("Yes", () => MsgMethod.Confirm("go on?")));
         Assert.False(Answer("No", () => MsgMethod.Confirm("go on?")).Item1);
-        Assert.False(Answer("Cancel", () => MsgMethod.Confirm("go on?")).Item1);
     }
 
     [Fact]

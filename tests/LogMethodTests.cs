@@ -6,20 +6,6 @@ using Xunit;
 
 public class LogMethodTests
 {
-    static string ReadWhen(string file, Func<string, bool> done)
-    {
-        for (int i = 0; i < 50; i++)
-        {
-            if (File.Exists(file))
-            {
-                string text = File.ReadAllText(file);
-                if (done(text)) return text;
-            }
-            Thread.Sleep(100);
-        }
-        return File.Exists(file) ? File.ReadAllText(file) : null;
-    }
-
     [Fact]
     public void LinesAreLoggedToAFileAndFlushed()
     {
@@ -33,7 +19,10 @@ public class LogMethodTests
             LogMethod.Log("first line");
             LogMethod.Log("ann", "1.0", "Asm", "Ns.Cls", "Save", new { Ok = true }, new object[] { 1, "x" });
             LogMethod.Flush();
-            string text = ReadWhen(LogMethod.path, t => t.Contains("--Flush--"));
+            // The write runs on a background thread.
+            string text = "";
+            for (int i = 0; i < 50 && !text.Contains("--Flush--"); i++, Thread.Sleep(100))
+                if (File.Exists(LogMethod.path)) text = File.ReadAllText(LogMethod.path);
             Assert.Contains("[Client]first line", text);
             Assert.Contains("UserName:ann;Edition:1.0;AssemblyName:Asm;ClassFullName:Ns.Cls;MethodName:Save", text);
             Assert.Contains("Result:{\"Ok\":true};", text);

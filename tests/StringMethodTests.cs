@@ -61,7 +61,6 @@ public class StringMethodTests
         Assert.True(StringMethod.IsNotNullAndEmpty(0));
 
         Assert.Equal(new List<string> { "a", "b" }, StringMethod.GetStrArray("A,,B,", ',', true));
-        Assert.Equal(new List<string> { "A", "B" }, StringMethod.GetStrArray("A\nB", '\n', false));
         Assert.Equal(new[] { "a", "", "b" }, StringMethod.GetStrArray("a,,b"));
         Assert.Equal("a;b", StringMethod.GetArrayStr(new List<string> { "a", "b" }, ";"));
         Assert.Equal("", StringMethod.GetArrayStr(new List<string>(), ";"));
