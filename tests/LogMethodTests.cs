@@ -6,14 +6,28 @@ using Xunit;
 
 public class LogMethodTests
 {
-    [Fact]
-    public void LinesAreLoggedToAFileAndFlushed()
+    /// <summary>Runs the test with the log in a new folder of its own, local mode on.</summary>
+    static void InLogFolder(Action<string> test)
     {
         string dir = Path.Combine(Path.GetTempPath(), "log-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
         LogMethod.path = dir + Path.DirectorySeparatorChar;
         LogMethod._isLocal = true;
         try
+        {
+            test(dir);
+        }
+        finally
+        {
+            LogMethod._isLocal = false;
+            LogMethod.path = "";
+        }
+    }
+
+    [Fact]
+    public void LinesAreLoggedToAFileAndFlushed()
+    {
+        InLogFolder(dir =>
         {
             Assert.Equal(Path.Combine(dir, "AppError.log"), LogMethod.path);
             LogMethod.Log("first line");
@@ -29,12 +43,7 @@ public class LogMethodTests
             Assert.Contains("Parameters:[1,\"x\"]", text);
             LogMethod._isLocal = false;
             Assert.Equal(Path.Combine(dir, DateTime.Now.ToString("yyyy-MM-dd") + ".txt"), LogMethod.path);
-        }
-        finally
-        {
-            LogMethod._isLocal = false;
-            LogMethod.path = "";
-        }
+        });
     }
 
     [Fact]
@@ -50,11 +59,7 @@ public class LogMethodTests
     [Fact]
     public void OversizedLogIsDeleted()
     {
-        string dir = Path.Combine(Path.GetTempPath(), "log-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(dir);
-        LogMethod.path = dir + Path.DirectorySeparatorChar;
-        LogMethod._isLocal = true;
-        try
+        InLogFolder(dir =>
         {
             File.WriteAllBytes(LogMethod.path, new byte[4 * 1024 * 1024]);
             LogMethod.DeleteLogFile();
@@ -62,11 +67,6 @@ public class LogMethodTests
             File.WriteAllBytes(LogMethod.path, new byte[4 * 1024 * 1024 + 1]);
             LogMethod.DeleteLogFile();
             Assert.False(File.Exists(LogMethod.path));
-        }
-        finally
-        {
-            LogMethod._isLocal = false;
-            LogMethod.path = "";
-        }
+        });
     }
 }
