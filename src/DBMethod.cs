@@ -93,7 +93,7 @@ namespace Services.PUBLIC
             {
                 DataTable copyFrmDt;
                 if (ds.Tables.Contains(tableName)) copyFrmDt = ds.Tables[tableName];
-                else copyFrmDt = ds.Tables[0];//默认第一个表
+                else copyFrmDt = ds.Tables.Count > 0 ? ds.Tables[0] : null;//默认第一个表
 
                 if (null != copyFrmDt)
                 {
@@ -237,9 +237,8 @@ namespace Services.PUBLIC
                     else
                     {
                         // Convert.ChangeType throws when the cell cannot convert to the property
-                        // type. This covers a Nullable property other than DateTime, since
-                        // ChangeType does not accept Nullable targets.
-                        m.SetValue(t, Convert.ChangeType(row[m.Name], m.PropertyType), null);
+                        // type. A Nullable property takes the cell converted to its underlying type.
+                        m.SetValue(t, Convert.ChangeType(row[m.Name], Nullable.GetUnderlyingType(m.PropertyType) ?? m.PropertyType), null);
                     }
                 }
             }
@@ -345,7 +344,7 @@ namespace Services.PUBLIC
             // Clone copies only the schema. ImportRow keeps each row's original values and
             // RowState until AcceptChanges below.
             ds.Tables.Add(dt.Clone());
-            ds.Tables[0].TableName = dt.TableName;
+            if (dt.TableName.Length > 0) ds.Tables[0].TableName = dt.TableName;
 
             if (dt.Columns.Contains("Selected"))
             {

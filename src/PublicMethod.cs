@@ -31,7 +31,7 @@ namespace Services.PUBLIC
         private static byte[] FormatAesKey(string key)
         {
             string _tempKey = key;
-            while (_tempKey.Length < 16)
+            while (_tempKey.Length < 16 && key.Length > 0)
             {
                 _tempKey = _tempKey + key;
             }

@@ -88,6 +88,7 @@ namespace Services.PUBLIC
                             rvc = new ReturnValuesClass();
                             rvc._IsOK = bool.Parse(rnode[1].InnerText);
                             rvc._Message = rnode[2].InnerText;
+                            rvc._DisType = short.Parse(rnode[3].InnerText);
                         }
                     }
                 }

@@ -22,15 +22,16 @@ namespace Services.PUBLIC
                 writer.WriteStartElement("KeyValuePair");
 
                 writer.WriteStartElement("Key");
-                writer.WriteAttributeString("Type", key.GetType().FullName);
+                writer.WriteAttributeString("Type", key.GetType().AssemblyQualifiedName);
                 XmlSerializer keySerializer = new XmlSerializer(key.GetType());
                 keySerializer.Serialize(writer, key);
                 writer.WriteEndElement();
 
                 Object value = this[key];
+                Type valueType = null == value ? typeof(Object) : value.GetType();
                 writer.WriteStartElement("Value");
-                writer.WriteAttributeString("Type", value.GetType().FullName);
-                XmlSerializer valueSerializer = new XmlSerializer(value.GetType());
+                writer.WriteAttributeString("Type", valueType.AssemblyQualifiedName);
+                XmlSerializer valueSerializer = new XmlSerializer(valueType);
                 valueSerializer.Serialize(writer, value);
                 writer.WriteEndElement();
 

@@ -134,6 +134,7 @@ namespace Services.PUBLIC
         /// </summary>
         public static string DisposeCurrency(string currcy)
         {
+            if (string.IsNullOrEmpty(currcy)) return currcy;
             if ("HKD-港币".Contains(currcy)) return "HKD-港币";
             if ("RMB-人民币".Contains(currcy)) return "RMB-人民币";
             if ("USD-美元".Contains(currcy)) return "USD-美元";
@@ -145,14 +146,16 @@ namespace Services.PUBLIC
         /// </summary>
         public static string DelLastComma(string str)
         {
-            return str.Substring(0, str.LastIndexOf(","));
+            int index = str.LastIndexOf(",");
+            return index < 0 ? str : str.Substring(0, index);
         }
         /// <summary>
         /// 去掉字符串中 最后一个分隔符
         /// </summary>
         public static string DelLastChar(string str, string strchar)
         {
-            return str.Substring(0, str.LastIndexOf(strchar));
+            int index = str.LastIndexOf(strchar);
+            return index < 0 ? str : str.Substring(0, index);
         }
 
         /// <summary>

@@ -32,12 +32,12 @@ namespace Services.PUBLIC
                 }
                 catch (Exception ex)
                 {
-                    throw ex;
+                    result = ex;
                 }
                 finally
                 {
-                    // callBack runs on the worker thread, not the UI thread, and receives null if
-                    // func threw.
+                    // callBack runs on the worker thread, not the UI thread, and receives the
+                    // exception if func threw.
                     callBack(result);
                 }
             }));

@@ -26,7 +26,7 @@ public class DBMethodTests
         public int Id { get; set; }
         public string Name { get; set; }
         public DateTime? When { get; set; }
-        public decimal Amount { get; set; }
+        public decimal? Amount { get; set; }
     }
 
     static DataTable Table(string name, params object[][] rows)
@@ -73,6 +73,7 @@ public class DBMethodTests
         DataSet other = new DataSet();
         other.Tables.Add(Table("Else", new object[] { 2, "b", false, 2m }));
         DBMethod.LoadDataSetFrmDS(t, other, "Order");
+        DBMethod.LoadDataSetFrmDS(t, new DataSet(), "Order");
         DBMethod.LoadDataSetFrmDS(t, Table("x", new object[] { 3, "c", false, 3m }), "Order");
         DBMethod.LoadDataSetFrmDS(t, Table("x", new object[] { 4, "d", false, 3m }), "Missing");
         Assert.Equal(new[] { 1, 2, 3 }, t.Tables["Order"].Rows.Cast<DataRow>().Select(r => (int)r["Id"]));
@@ -151,8 +152,8 @@ public class DBMethodTests
         Assert.Single(copy.Tables[0].Rows);
         Assert.Empty(DBMethod.CopySelectedRow(Table("none")).Tables);
 
-        // Text cells count only when they read exactly "true".
-        DataTable text = new DataTable("Text");
+        // Text cells count only when they read exactly "true"; the table has no name.
+        DataTable text = new DataTable();
         text.Columns.Add("Selected", typeof(string));
         text.Rows.Add("true");
         text.Rows.Add("True");

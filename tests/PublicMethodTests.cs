@@ -31,6 +31,7 @@ public class PublicMethodTests
         Assert.Equal("x", PublicMethod.AesDecrypt(shortKey, "key"));
 
         Assert.Equal("", PublicMethod.AesEncrypt("", "key"));
+        Assert.Equal("", PublicMethod.AesEncrypt("x", ""));
         Assert.Equal("", PublicMethod.AesDecrypt("not base64!"));
     }
 

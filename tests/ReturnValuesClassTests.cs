@@ -37,6 +37,7 @@ public class ReturnValuesClassTests
         ReturnValuesClass fromXml = ReturnValuesClass.Deserialize(nodes);
         Assert.False(fromXml.IsOK);
         Assert.Equal("from xml", fromXml.Message);
+        Assert.Equal(1, fromXml.DisType);
         Assert.Null(ReturnValuesClass.Deserialize(new XmlNode[] { r.Attributes[1], r.ChildNodes[0] }));
         Assert.Null(ReturnValuesClass.Deserialize(new XmlNode[] { r.ChildNodes[1] }));
 
@@ -56,6 +57,8 @@ public class ReturnValuesClassTests
         p.IntPageIndex = 2;
         p.ExtendedProperties.Add("Export", true);
         p.ExtendedProperties.Add(7, "seven");
+        p.ExtendedProperties.Add("None", null);
+        p.ExtendedProperties.Add("Result", new Services.UI.ServiceWeb.ReturnValuesClass { Message = "r" });
 
         XmlSerializer xs = new XmlSerializer(typeof(SelectPaginationParameter));
         StringWriter w = new StringWriter();
@@ -69,9 +72,12 @@ public class ReturnValuesClassTests
         Assert.Equal(" * ", back.StrSelectField);
         Assert.Equal(20, back.IntPageSize);
         Assert.Equal(2, back.IntPageIndex);
-        Assert.Equal(2, back.ExtendedProperties.Count);
+        Assert.Equal(4, back.ExtendedProperties.Count);
         Assert.Equal(true, back.ExtendedProperties["Export"]);
         Assert.Equal("seven", back.ExtendedProperties[7]);
+        Assert.True(back.ExtendedProperties.ContainsKey("None"));
+        Assert.Null(back.ExtendedProperties["None"]);
+        Assert.Equal("r", ((Services.UI.ServiceWeb.ReturnValuesClass)back.ExtendedProperties["Result"]).Message);
     }
 
     [Fact]

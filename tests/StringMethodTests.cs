@@ -73,7 +73,7 @@ public class StringMethodTests
 
         Assert.Equal("a,b", StringMethod.DelLastComma("a,b,"));
         Assert.Equal("a;b", StringMethod.DelLastChar("a;b;c", ";"));
-        Assert.ThrowsAny<ArgumentException>(() => StringMethod.DelLastComma("ab"));
+        Assert.Equal("ab", StringMethod.DelLastComma("ab"));
     }
 
     [Fact]

@@ -25,6 +25,10 @@ public class ThreadAndExceptionTests
         th.Join();
         Assert.Equal(42, result);
         Assert.Equal(th.ManagedThreadId, callbackThread);
+
+        // A failing func hands its exception to the callback and the process lives on.
+        ThreadMethod.ThreadStart(() => { throw new InvalidOperationException("lost"); }, r => result = r, true).Join();
+        Assert.Equal("lost", ((InvalidOperationException)result).Message);
     }
 
     [Fact]
