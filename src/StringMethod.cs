@@ -146,8 +146,7 @@ namespace Services.PUBLIC
         /// </summary>
         public static string DelLastComma(string str)
         {
-            int index = str.LastIndexOf(",");
-            return index < 0 ? str : str.Substring(0, index);
+            return DelLastChar(str, ",");
         }
         /// <summary>
         /// 去掉字符串中 最后一个分隔符
