@@ -6,7 +6,7 @@ namespace Services.PUBLIC
 {
     public class JSonMethod
     {
-        static JsonSerializer serialiaer = new JsonSerializer();
+        static JsonSerializer serializer = new JsonSerializer();
 
         public static string Serialize<T>(T obj)
         {
@@ -14,7 +14,7 @@ namespace Services.PUBLIC
             JsonTextWriter jsonWriter = new JsonTextWriter(sw);
             try
             {
-                serialiaer.Serialize(jsonWriter, obj);
+                serializer.Serialize(jsonWriter, obj);
                 jsonWriter.Flush();
                 sw.Flush();
                 return sw.ToString();
@@ -44,7 +44,7 @@ namespace Services.PUBLIC
             JsonTextReader jsonReader = new JsonTextReader(sr);
             try
             {
-                return serialiaer.Deserialize<T>(jsonReader);
+                return serializer.Deserialize<T>(jsonReader);
             }
             finally
             {

@@ -257,10 +257,10 @@ namespace Services.PUBLIC
             }
             else
             {
-                int StrLenth = StrList.Length;
-                int szX = GetCleanStyle(NewStyle, SplitString).Length;
+                int StrLength = StrList.Length;
+                int StyleLength = GetCleanStyle(NewStyle, SplitString).Length;
 
-                if (StrLenth != szX)
+                if (StrLength != StyleLength)
                 {
                     OutString = "";
                     Error = "样式格式的长度与输入的字符长度不符，请重新输入";
@@ -284,11 +284,11 @@ namespace Services.PUBLIC
                         NumColSearch = NumColSearch.Substring(1);
                     }
                     //对每一个有切割符的地方添加切割符
-                    string[] MSType = NumColSearch.Split(',');
-                    foreach (string Msssss in MSType)
+                    string[] Positions = NumColSearch.Split(',');
+                    foreach (string Position in Positions)
                     {
-                        if (string.IsNullOrEmpty(Msssss)) continue;
-                        StrList = StrList.Insert(int.Parse(Msssss), SplitString);//插入相应的符号
+                        if (string.IsNullOrEmpty(Position)) continue;
+                        StrList = StrList.Insert(int.Parse(Position), SplitString);//插入相应的符号
                     }
                     OutString = StrList;
                     Error = "";
