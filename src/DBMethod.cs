@@ -1,4 +1,3 @@
-using DevExpress.XtraEditors;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -322,10 +321,10 @@ namespace Services.PUBLIC
 
         public static void SetCellValue(DataTable dt, string ColumnName, object value, Func<DataRow, bool> whereByRow)
         {
-            DtForEach(dt, (Action<DataRow>)(row =>
+            DtForEach(dt, row =>
             {
                 if (whereByRow(row)) row[ColumnName] = value;
-            }));
+            });
         }
 
         /// <summary>
