@@ -35,7 +35,7 @@ namespace Services.PUBLIC
                     if (_isLocal)
                         cpath = Environment.CurrentDirectory + Path.DirectorySeparatorChar;
                     else
-                        cpath = AppDomain.CurrentDomain.BaseDirectory.ToString() + @"bin\Logs\";
+                        cpath = AppDomain.CurrentDomain.BaseDirectory + @"bin\Logs\";
                 }
                 // Local mode puts everything in one AppError.log. Otherwise each day gets its own
                 // yyyy-MM-dd.txt, and since the name is built on every read the file changes at
@@ -187,7 +187,7 @@ namespace Services.PUBLIC
                     if (string.IsNullOrEmpty(addStr)) continue;
 
                     // Each entry is written as UTF-8 with no byte order mark.
-                    var bs = Encoding.UTF8.GetBytes(addStr.ToString());
+                    var bs = Encoding.UTF8.GetBytes(addStr);
                     fileStrm.Write(bs, 0, bs.Length);
                     addStr = string.Empty;
                 }
