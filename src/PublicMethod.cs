@@ -1,4 +1,3 @@
-using DevExpress.XtraEditors;
 using Microsoft.International.Converters.TraditionalChineseToSimplifiedConverter;
 using Newtonsoft.Json;
 using System;
